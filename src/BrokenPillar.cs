@@ -1,0 +1,62 @@
+[System.Serializable]
+public class BrokenPillar : UnityEngine.MonoBehaviour
+{
+	private bool play = false;
+	private bool ready = false;
+	private bool ready2 = false;
+	public UnityEngine.AudioClip pillarSound;
+	private bool hasplayed = false;
+	private UnityEngine.GameObject smoke;
+	/// <summary>
+	/// Fixed world-space smoke position, independent of where this pillar is.
+	/// </summary>
+	private UnityEngine.Vector3 deathPos = new UnityEngine.Vector3(-79f,26f,128f);
+	
+	public void Update()
+	{
+		if ( play )
+		{
+			animation.Play("idle");
+			// A new coroutine starts every frame while play is true; the first to finish sets
+			// ready, so the sound comes about 0.5 seconds after triggering.
+			StartCoroutine( delay() );
+			if ( ready )
+			{
+				audio.volume = 5f;
+				audio.pitch = 0.7f;
+				audio.PlayOneShot( pillarSound );
+				play = false;
+				ready = false;
+				hasplayed = true;
+			}
+		}
+		if ( hasplayed )
+		{
+			// Smoke follows the sound by about 1.8 seconds, roughly 2.3 seconds after triggering.
+			StartCoroutine( delay2() );
+			if ( ready2 )
+			{
+				UnityEngine.Object.Instantiate( UnityEngine.Resources.Load("_Prefabs/PillarSmoke"), deathPos, transform.rotation );
+				ready2 = false;
+				hasplayed = false;
+			}
+		}
+	}
+	
+	public System.Collections.IEnumerator delay()
+	{
+		yield return new UnityEngine.WaitForSeconds(0.5f);
+		ready = true;
+	}
+	
+	public System.Collections.IEnumerator delay2()
+	{
+		yield return new UnityEngine.WaitForSeconds(1.8f);
+		ready2 = true;
+	}
+	
+	public void Main()
+	{
+	}
+	
+}
