@@ -13,6 +13,9 @@ public class AIAnimationBoss : MonoBehaviour
     private float minimumRunSpeed = 1;
     private EnemyBoss enemyClose;
 
+    // True while the attack clip plays; EnemyBoss only turns to the player when it is not.
+    public bool isAttackAnim { get { return animation.IsPlaying("attack"); } }
+
     public void Start()
     {
         enemyClose = (EnemyBoss)((Transform)gameObject.transform).GetComponent("EnemyBoss");

@@ -1,7 +1,7 @@
 [System.Serializable]
 public class BrokenPillar : UnityEngine.MonoBehaviour
 {
-	private bool play = false;
+	public bool play = false;
 	private bool ready = false;
 	private bool ready2 = false;
 	public UnityEngine.AudioClip pillarSound;

@@ -1,6 +1,6 @@
 /*
  * A ground-tagged collision spawns a plant prefab at the seed's cached position, starts its growth
- * by reflection and schedules the seed's removal.
+ * coroutine, found by reflection, on the plant and schedules the seed's removal.
  */
 using UnityEngine;
 
@@ -30,8 +30,8 @@ public class IntroAttackSeedOne : MonoBehaviour {
 			                                            Quaternion.identity);
 			Component attackPlant = newAttackPlantOne.GetComponent("AttackPlantOne");
 			// Grow is looked up by name and called with no arguments on the component found by its
-			// type name.
-			attackPlant.GetType().GetMethod("Grow").Invoke(attackPlant, null);
+			// type name; the coroutine it returns is started on the plant.
+			((MonoBehaviour)attackPlant).StartCoroutine((System.Collections.IEnumerator)attackPlant.GetType().GetMethod("Grow").Invoke(attackPlant, null));
 			
 			// Destroy the seed.
 			Destroy (this.gameObject, 1);

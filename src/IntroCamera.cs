@@ -11,7 +11,7 @@ public class IntroCamera : MonoBehaviour
 	private GameObject MenuCamera;
 	private GameObject temple4;
 	private PlatformerController player;
-	private bool playingIntro;
+	public bool playingIntro;
 	public bool introDone;
 	public bool temple4Done;
 	private bool onceCheck;

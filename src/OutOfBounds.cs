@@ -33,7 +33,8 @@ public class OutOfBounds : MonoBehaviour {
 			timer += Time.deltaTime;
 			if(timer > Rate)
 			{
-				Player.GetComponent<PlatformerController>().TakeDamage(100);
+				PlatformerController player = Player.GetComponent<PlatformerController>();
+				player.StartCoroutine(player.TakeDamage(100));
 				timer = 0;
 			}
 		}

@@ -45,7 +45,8 @@ public class PillarCrush : MonoBehaviour {
 		}
 		else if(isActive && collision.gameObject.tag == "Player")
 		{
-			target.GetComponent<PlatformerController>().TakeDamage(100);
+			PlatformerController player = target.GetComponent<PlatformerController>();
+			player.StartCoroutine(player.TakeDamage(100));
 		}
 	}
 	public void Main()

@@ -96,7 +96,7 @@ public class StartMenu : MonoBehaviour
     /// </summary>
     private bool aButtonDisabled = false;
 
-    private bool YaxisInvert = false;
+    public bool YaxisInvert = false;
 
     private bool canControl = false;
 

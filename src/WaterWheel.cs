@@ -14,7 +14,8 @@ public class WaterWheel : MonoBehaviour {
 	public void OnTriggerEnter(Collider other) {
 		if (other.gameObject.tag == "Player")
 		{
-			((PlatformerController)damage.GetComponent("PlatformerController")).TakeDamage(100);
+			PlatformerController player = (PlatformerController)damage.GetComponent("PlatformerController");
+			player.StartCoroutine(player.TakeDamage(100));
 		}
 	}
 	
