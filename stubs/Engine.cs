@@ -50,6 +50,7 @@ namespace UnityEngine
             holdWake = buildingAsset = 0; pendingLevel = null; frame = 0; time = 0; quit = false;
             Time.timeScale = 1; Time.deltaTime = 0; AudioListener.pause = false; GUI.color = Color.white;
             Input.Reset();
+            Random.seed = 0;
         }
 
         public static void RegisterLevel(string name, Action build) => levels[name] = build;

@@ -1,0 +1,38 @@
+// Test helper: loads the example's levels and prefabs afresh and drives them with its commands.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play
+{
+    /// <summary>Starts the game from the loading level, through the title menu unless skipMenu.</summary>
+    protected Play(bool skipMenu = false)
+    {
+        Engine.Reset();
+        Engine.Output = null;
+        typeof(GameManager).TypeInitializer.Invoke(null, null);
+        Scenes.skipMenu = skipMenu;
+        Scenes.Register();
+        Engine.LoadLevel("loading");
+        Engine.Step();
+    }
+
+    /// <summary>Skips the intro and the tutorial: the player has control from the next frame on.</summary>
+    protected void InGame()
+    {
+        Get<IntroCamera>("IntroCamera").skipIntro = true;
+        Get<Tutorial>("Tutorial").tutorialOff = true;
+        Wait(2);
+    }
+
+    protected static void Run(params string[] commands) { foreach (var c in commands) Program.Run(c); }
+    protected static void Wait(int frames) => Engine.Step(frames);
+    protected static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+    protected static PlatformerController Player => Get<PlatformerController>("MainCharacter");
+    protected static bool Logged(string text) => Engine.Events.Any(e => e.Substring(e.IndexOf(": ") + 2) == text);
+    protected static int Count(string text) => Engine.Events.Count(e => e.Substring(e.IndexOf(": ") + 2) == text);
+    protected static int Frame(string text) => int.Parse(Engine.Events.First(e => e.EndsWith(": " + text)).Split(' ', ':')[1]);
+    protected static string[] Drawn() => Engine.Draws.Select(d => d.texture.name).ToArray();
+}
