@@ -161,6 +161,7 @@ public static class Scenes
         var g = new GameObject(name) { tag = tag };
         if (parent != null) g.transform.parent = parent.transform;
         g.transform.localPosition = position;
+        g.transform.localRotation = Quaternion.identity;
         foreach (var type in components) Art(g.AddComponent(type));
         return g;
     }

@@ -19,12 +19,12 @@ public abstract class Play
         Engine.Step();
     }
 
-    /// <summary>Skips the intro and the tutorial: the player has control from the next frame on.</summary>
+    /// <summary>Skips the intro and the tutorial, and lets the player land: the player has control.</summary>
     protected void InGame()
     {
         Get<IntroCamera>("IntroCamera").skipIntro = true;
         Get<Tutorial>("Tutorial").tutorialOff = true;
-        Wait(2);
+        Wait(20);
     }
 
     protected static void Run(params string[] commands) { foreach (var c in commands) Program.Run(c); }
