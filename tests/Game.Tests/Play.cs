@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class Play
+public abstract class Play : System.IDisposable
 {
     /// <summary>Starts the game from the loading level, through the title menu unless skipMenu.</summary>
     protected Play(bool skipMenu = false)
@@ -26,6 +26,9 @@ public abstract class Play
         Get<Tutorial>("Tutorial").tutorialOff = true;
         Wait(20);
     }
+
+    /// <summary>A script that threw during the test fails it.</summary>
+    public void Dispose() => Assert.DoesNotContain(Engine.Events, e => e.Contains(": error"));
 
     protected static void Run(params string[] commands) { foreach (var c in commands) Program.Run(c); }
     protected static void Wait(int frames) => Engine.Step(frames);
