@@ -12,7 +12,8 @@ public abstract class Play : System.IDisposable
     {
         Engine.Reset();
         Engine.Output = null;
-        typeof(GameManager).TypeInitializer.Invoke(null, null);
+        GameManager.Reset();
+        GameManager.playerKilled = false;
         Scenes.skipMenu = skipMenu;
         Scenes.Register();
         Engine.LoadLevel("loading");
