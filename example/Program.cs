@@ -48,7 +48,7 @@ public static class Program
                 default: throw new ArgumentException("unknown command: " + line);
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException)
+        catch (Exception e)
         {
             Console.WriteLine("error: " + e.Message);
         }

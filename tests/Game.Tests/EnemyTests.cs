@@ -7,7 +7,6 @@ public class EnemyTests : Play
 {
     public EnemyTests() : base(skipMenu: true) { InGame(); }
 
-    static Transform Hero => GameObject.Find("MainCharacter").transform;
     static int Bugs() => GameObject.FindGameObjectsWithTag("Enemy").Length;
 
     [Fact]
@@ -49,7 +48,7 @@ public class EnemyTests : Play
     public void Bug_walks_to_the_player_attacks_and_dies_as_a_ragdoll()
     {
         Run("move MainCharacter -190 21 130");
-        var bug = (GameObject)Object.Instantiate(Resources.Load("_Prefabs/Bug_prefab"), new Vector3(-180, 21, 130), Quaternion.identity);
+        var bug = Spawn("Bug_prefab", -180, 21, 130);
         Wait(20);
         Assert.True(bug.transform.position.x < -181);
         Assert.True(Logged("anim Bug_prefab(Clone) play walk"));

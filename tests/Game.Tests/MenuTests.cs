@@ -4,8 +4,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-    void Press(string button) { Run("press \"" + button + "\""); Wait(2); Run("release \"" + button + "\""); Wait(1); }
-
     [Fact]
     public void Loading_draws_its_splash_and_loads_main()
     {

@@ -33,6 +33,13 @@ public abstract class Play : System.IDisposable
 
     protected static void Run(params string[] commands) { foreach (var c in commands) Program.Run(c); }
     protected static void Wait(int frames) => Engine.Step(frames);
+    /// <summary>Holds a button for some frames, then lets it go and runs one more frame.</summary>
+    protected static void Press(string button, int frames = 2) { Run("press \"" + button + "\""); Wait(frames); Run("release \"" + button + "\""); Wait(1); }
+    protected static void Stick(string axis, float value, int frames) { Run("axis \"" + axis + "\" " + value); Wait(frames); Run("axis \"" + axis + "\" 0"); }
+    /// <summary>Instantiates a prefab as the game's scripts do.</summary>
+    protected static GameObject Spawn(string prefab, float x, float y, float z) =>
+        (GameObject)Object.Instantiate(Resources.Load("_Prefabs/" + prefab), new Vector3(x, y, z), Quaternion.identity);
+    protected static Transform Hero => GameObject.Find("MainCharacter").transform;
     protected static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
     protected static PlatformerController Player => Get<PlatformerController>("MainCharacter");
     protected static bool Logged(string text) => Engine.Events.Any(e => e.Substring(e.IndexOf(": ") + 2) == text);

@@ -7,9 +7,6 @@ public class PlayerTests : Play
 {
     public PlayerTests() : base(skipMenu: true) { InGame(); }
 
-    static void Press(string button, int frames = 2) { Run("press \"" + button + "\""); Wait(frames); Run("release \"" + button + "\""); Wait(1); }
-    static void Stick(string axis, float value, int frames) { Run("axis \"" + axis + "\" " + value); Wait(frames); Run("axis \"" + axis + "\" 0"); }
-    static Transform Hero => GameObject.Find("MainCharacter").transform;
 
     [Fact]
     public void Pause_menu_freezes_the_game_and_its_options_invert_the_camera()

@@ -7,11 +7,6 @@ public class RuleTests : Play
 {
     public RuleTests() : base(skipMenu: true) { InGame(); }
 
-    static void Press(string button, int frames = 2) { Run("press \"" + button + "\""); Wait(frames); Run("release \"" + button + "\""); Wait(1); }
-    static void Stick(string axis, float value, int frames) { Run("axis \"" + axis + "\" " + value); Wait(frames); Run("axis \"" + axis + "\" 0"); }
-    static Transform Hero => GameObject.Find("MainCharacter").transform;
-    static GameObject Spawn(string prefab, float x, float y, float z) =>
-        (GameObject)Object.Instantiate(Resources.Load("_Prefabs/" + prefab), new Vector3(x, y, z), Quaternion.identity);
     static int Spawned(string name) => Engine.Events.Count(e => e.Contains("instantiate " + name + " at"));
 
     [Fact]

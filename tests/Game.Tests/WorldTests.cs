@@ -6,8 +6,6 @@ public class WorldTests : Play
 {
     public WorldTests() : base(skipMenu: true) { InGame(); }
 
-    static GameObject Spawn(string prefab, float x, float y, float z) =>
-        (GameObject)Object.Instantiate(Resources.Load("_Prefabs/" + prefab), new Vector3(x, y, z), Quaternion.identity);
 
     [Fact]
     public void Attack_seed_blast_hurts_bugs_pushes_props_and_drops_the_pillar()
