@@ -33,8 +33,7 @@ public class OutOfBounds : MonoBehaviour {
 			timer += Time.deltaTime;
 			if(timer > Rate)
 			{
-				PlatformerController player = Player.GetComponent<PlatformerController>();
-				player.StartCoroutine(player.TakeDamage(100));
+				Player.GetComponent<PlatformerController>().StartCoroutine(Player.GetComponent<PlatformerController>().TakeDamage(100));
 				timer = 0;
 			}
 		}

@@ -45,8 +45,7 @@ public class PillarCrush : MonoBehaviour {
 		}
 		else if(isActive && collision.gameObject.tag == "Player")
 		{
-			PlatformerController player = target.GetComponent<PlatformerController>();
-			player.StartCoroutine(player.TakeDamage(100));
+			target.GetComponent<PlatformerController>().StartCoroutine(target.GetComponent<PlatformerController>().TakeDamage(100));
 		}
 	}
 	public void Main()

@@ -14,8 +14,7 @@ public class WaterWheel : MonoBehaviour {
 	public void OnTriggerEnter(Collider other) {
 		if (other.gameObject.tag == "Player")
 		{
-			PlatformerController player = (PlatformerController)damage.GetComponent("PlatformerController");
-			player.StartCoroutine(player.TakeDamage(100));
+			((PlatformerController)damage.GetComponent("PlatformerController")).StartCoroutine(((PlatformerController)damage.GetComponent("PlatformerController")).TakeDamage(100));
 		}
 	}
 	
