@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class WaterWheelAnimation : MonoBehaviour {
-	public bool waterFade;
+	private bool waterFade;
 	private bool onceCheck;
 	
 	public WaterWheelAnimation() {
