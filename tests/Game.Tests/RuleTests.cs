@@ -10,6 +10,28 @@ public class RuleTests : Play
     static int Spawned(string name) => Engine.Events.Count(e => e.Contains("instantiate " + name + " at"));
 
     [Fact]
+    public void Skipped_menu_and_intro_hand_over_at_once()
+    {
+        Assert.Null(GameObject.Find("MenuCamera"));
+        Assert.Null(GameObject.Find("IntroCamera"));
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Player.canControl && Player.hudON && Get<CameraScript>("MainCamera").canControl);
+    }
+
+    [Fact]
+    public void Boss_hits_in_melee_range_and_strays_leave_the_boss_area()
+    {
+        Run("move MainCharacter 5 21 37", "trigger enter MainCharacter BugBoss_prefab");
+        Wait(51);
+        Assert.True(Logged("anim BugBoss_prefab play attack"));
+        Assert.Equal(80, Player.playerHP);
+        Spawn("Bug_prefab", 5, 21, 30);
+        Run("trigger exit Bug_prefab(Clone) BossAreaOutOfBounds");
+        Wait(1);
+        Assert.Null(GameObject.Find("Bug_prefab(Clone)"));
+    }
+
+    [Fact]
     public void Enemy_areas_spawn_by_their_percentage_bands()
     {
         GameManager.enemyPercentage[0] = new Vector3(100, 0, 0);
