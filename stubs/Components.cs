@@ -75,7 +75,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying => states.Any(s => s.playing);
         public bool IsPlaying(string name) => states.Any(s => s.name == name && s.playing);
 
         public bool Play() => Play(clip != null ? clip.name : "default");
@@ -140,11 +139,9 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1, pitch = 1, maxVolume = 1;
         public bool loop;
-        public bool isPlaying;
 
         public void Play()
         {
-            isPlaying = true;
             Engine.Log("audio " + name + " play " + (clip != null ? clip.name : "none"));
         }
 
@@ -166,9 +163,9 @@ namespace UnityEngine
 
     public struct Particle
     {
-        public Vector3 position, velocity;
+        public Vector3 position;
         public Color color;
-        public float size, energy;
+        public float size;
     }
 
     public class ParticleEmitter : Component
@@ -178,7 +175,6 @@ namespace UnityEngine
 
         /// <summary>A copy: edits count only once written back.</summary>
         public Particle[] particles { get => (Particle[])store.Clone(); set => store = (Particle[])value.Clone(); }
-        public int particleCount => store.Length;
     }
 
     [Flags]

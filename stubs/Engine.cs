@@ -139,8 +139,7 @@ namespace UnityEngine
             {
                 if (r.done || !Alive(r.owner)) { routines.Remove(r); continue; }
                 if (!r.owner.owner.active) continue;
-                bool due = r.waitingOn != null ? r.waitingOn.done : frame >= r.resumeFrame && time + 1e-5 >= r.resumeTime;
-                if (due) Resume(r);
+                if (frame >= r.resumeFrame && time + 1e-5 >= r.resumeTime) Resume(r);
             }
             foreach (var b in LiveBehaviours().Where(b => b.started)) Call(b, "LateUpdate", null);
             foreach (var g in SceneObjects())
@@ -177,9 +176,7 @@ namespace UnityEngine
             catch (Exception e) { Error(e); more = false; }
             if (!more) { r.done = true; return; }
             r.resumeFrame = frame + 1;
-            r.resumeTime = 0;
-            r.waitingOn = r.routine.Current as Coroutine;
-            if (r.routine.Current is WaitForSeconds w) r.resumeTime = time + w.seconds;
+            r.resumeTime = r.routine.Current is WaitForSeconds w ? time + w.seconds : 0;
         }
 
         static MethodInfo Find(Type type, string name)

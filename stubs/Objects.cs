@@ -162,14 +162,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>A running coroutine; another coroutine may yield it to wait for its end.</summary>
+    /// <summary>A running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal int resumeFrame;
         internal double resumeTime;
-        internal Coroutine waitingOn;
         internal bool done;
     }
 
