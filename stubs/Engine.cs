@@ -44,8 +44,8 @@ namespace UnityEngine
         /// <summary>Clears everything, registries included, back to frame 0 (a fresh start).</summary>
         public static void Reset()
         {
-            foreach (var g in scene) g.destroyed = true;
-            scene.Clear(); levels.Clear(); prefabBuilders.Clear(); assets.Clear(); routines.Clear();
+            foreach (var g in scene.ToList()) MarkDestroyed(g);
+            levels.Clear(); prefabBuilders.Clear(); assets.Clear(); routines.Clear();
             destroys.Clear(); contacts.Clear(); wakeQueue.Clear(); Events.Clear(); Draws.Clear();
             holdWake = buildingAsset = 0; pendingLevel = null; frame = 0; time = 0; quit = false;
             Time.timeScale = 1; Time.deltaTime = 0; AudioListener.pause = false; GUI.color = Color.white;
@@ -90,7 +90,7 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> SceneObjects() => scene.Where(Live).ToList();
 
         static List<MonoBehaviour> LiveBehaviours() => scene.Where(Live).SelectMany(g => g.components.OfType<MonoBehaviour>())
-            .Where(b => !b.destroyed && b.enabled).ToList();
+            .Where(b => b.enabled).ToList();
 
         internal static Object Resource(string path)
         {
@@ -109,8 +109,8 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             if (!levels.TryGetValue(name, out var build)) { Log("error: no level " + name); return; }
-            foreach (var g in scene) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
-            scene.Clear(); routines.Clear(); destroys.Clear(); contacts.Clear();
+            foreach (var g in scene.ToList()) MarkDestroyed(g);
+            routines.Clear(); destroys.Clear(); contacts.Clear();
             Log("load level " + name);
             holdWake++;
             try { build(); }
@@ -327,6 +327,6 @@ namespace UnityEngine
                     self.SendMessage(message, collision ? new Collision(other) : other.collider, SendMessageOptions.DontRequireReceiver);
         }
 
-        internal static IEnumerable<Collider> Colliders() => SceneObjects().SelectMany(g => g.components.OfType<Collider>()).Where(c => !c.destroyed);
+        internal static IEnumerable<Collider> Colliders() => SceneObjects().SelectMany(g => g.components.OfType<Collider>());
     }
 }

@@ -76,8 +76,8 @@ namespace UnityEngine
 
         public Component GetComponent(string type)
         {
-            foreach (var c in components)
-                for (var t = c.GetType(); t != null && !c.destroyed; t = t.BaseType)
+            foreach (var c in components.Where(c => !c.destroyed))
+                for (var t = c.GetType(); t != null; t = t.BaseType)
                     if (t.Name == type) return c;
             return null;
         }
