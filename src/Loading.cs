@@ -17,7 +17,7 @@ public class Loading : MonoBehaviour
 
 	public void OnGUI()
 	{
-		this.alpha = ((this.fadeDir * this.fadeSpeed) * Time.deltaTime);
+		this.alpha += ((this.fadeDir * this.fadeSpeed) * Time.deltaTime);
 		this.alpha = Mathf.Clamp01(this.alpha);
 		float currentAlpha = this.alpha;
 		Color guiColor = GUI.color;

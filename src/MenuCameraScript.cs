@@ -149,7 +149,7 @@ public class MenuCameraScript : MonoBehaviour {
 			menuGUICheck    = true;
 		}
 
-		if(menuGUICheck)
+		if(menuGUICheck || creditsGUICheck)
 		{
 			// timer limits stick navigation in OnGUI: a move is taken only once timer exceeds 1,
 			// and then timer is reset.

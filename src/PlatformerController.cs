@@ -803,7 +803,7 @@ public class PlatformerController : MonoBehaviour
                 mouseTotal = 0;
             }
 
-            if (Input.GetButton("L-Mouse") || (Input.GetButton("R-Mouse") && holdTrigger && canThrow))
+            if ((Input.GetButton("L-Mouse") || Input.GetButton("R-Mouse")) && holdTrigger && canThrow)
                 mouseTotal += Time.deltaTime;
 
             if (Input.GetButtonUp("L-Mouse") || Input.GetButtonUp("R-Mouse"))

@@ -266,8 +266,9 @@ public class StartMenu : MonoBehaviour
                     {
                         this.aButtonDisabled = true;
                         this.aButton = false;
-                        // Quit resets GameManager and loads the level named main.
+                        // Quit resets GameManager, lets the audio play again and loads the level named main.
                         GameManager.Reset();
+                        AudioListener.pause = false;
                         Application.LoadLevel("main");
                     }
                 }

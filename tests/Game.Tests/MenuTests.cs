@@ -7,7 +7,7 @@ public class MenuTests : Play
     [Fact]
     public void Loading_draws_its_splash_and_loads_main()
     {
-        Assert.Contains("splashTexture", Drawn());
+        Assert.Contains(Engine.Draws, d => d.texture.name == "splashTexture" && d.color.a == 1);
         Assert.True(Logged("load level main"));
         Assert.NotNull(GameObject.Find("MainCharacter"));
     }
@@ -51,6 +51,10 @@ public class MenuTests : Play
         Wait(52);
         Run("axis Vertical 0");
         Wait(1);
+        Assert.Contains("creditsTexture", Drawn());
+        Press("Jump");
+        Assert.Contains("credits1Texture", Drawn());
+        Press("Jump");
         Assert.Contains("creditsTexture", Drawn());
         Press("Jump");
         Assert.Contains("credits1Texture", Drawn());
