@@ -31,7 +31,11 @@ public static class Program
                 case "wait/2": Engine.Step(int.Parse(words[1])); break;
                 case "press/2": Input.SetButton(words[1], true); break;
                 case "release/2": Input.SetButton(words[1], false); break;
-                case "axis/3": Input.SetAxis(words[1], Number(words[2])); break;
+                case "axis/3":
+                    // The game's input settings read L-Trigger and R-Trigger from one shared axis.
+                    foreach (var axis in words[1] is "L-Trigger" or "R-Trigger" ? new[] { "L-Trigger", "R-Trigger" } : new[] { words[1] })
+                        Input.SetAxis(axis, Number(words[2]));
+                    break;
                 case "trigger/4" when words[1] == "enter": Engine.TriggerEnter(Find(words[2]), Find(words[3])); break;
                 case "trigger/4" when words[1] == "exit": Engine.TriggerExit(Find(words[2]), Find(words[3])); break;
                 case "collide/3": Engine.Collide(Find(words[1]), Find(words[2])); break;

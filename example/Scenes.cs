@@ -111,8 +111,8 @@ public static class Scenes
 
         Make("_AmbienceSound1", "Untagged", Vector3.zero, null, typeof(AmbientSound), typeof(AudioSource));
         Make("_AmbienceSound2", "Untagged", Vector3.zero, null, typeof(AmbientSound), typeof(AudioSource));
-        Box(Make("Daylight Simple Water", "Water", new Vector3(-120, 19.5f, 100), null, typeof(WaterBehaviour)), new Vector3(20, 1, 20), true);
-        Box(Make("Moving_Water_plane", "WaterMoving", new Vector3(-120, 19.5f, 70), null, typeof(WaterBehaviour)), new Vector3(20, 1, 20), true);
+        Box(Make("Daylight Simple Water", "Water", new Vector3(-120, 20.5f, 100), null, typeof(WaterBehaviour)), new Vector3(20, 0.2f, 20), true);
+        Box(Make("Moving_Water_plane", "WaterMoving", new Vector3(-120, 20.5f, 70), null, typeof(WaterBehaviour)), new Vector3(20, 0.2f, 20), true);
         Make("SlimeReference", "Untagged", new Vector3(0, 20, 0), null);
         Make("waterWheelSound", "Untagged", new Vector3(-110, 22, 90), null, typeof(WaterWheelAnimation), typeof(Animation));
         Box(Make("WaterWheel", "Untagged", new Vector3(-110, 21, 90), null, typeof(WaterWheel)), new Vector3(4, 4, 4), true);

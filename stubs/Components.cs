@@ -137,7 +137,11 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, pitch = 1, maxVolume = 1;
+        float volumeValue = 1;
+        public float pitch = 1, maxVolume = 1;
+
+        /// <summary>Kept within 0 to 1, as the engine keeps it.</summary>
+        public float volume { get => volumeValue; set => volumeValue = Mathf.Clamp01(value); }
         public bool loop;
 
         public void Play()

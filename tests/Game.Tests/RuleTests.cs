@@ -101,15 +101,17 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void Throw_charge_is_raised_for_a_tap_and_scales_a_half_second_hold()
+    public void Throw_charge_scales_a_half_second_trigger_hold_and_is_raised_for_a_tap()
     {
+        Stick("L-Trigger", 1, 25);
+        Wait(17);
+        Assert.Equal(6.75f, GameObject.Find("PuzzleSeedOne_prefab(Clone)").rigidbody.velocity.x, 2);
+        // A press during the throw cooldown adds nothing to the next throw's charge.
+        Press("L-Mouse", 40);
+        Wait(50);
         Press("L-Mouse", 1);
         Wait(15);
         Assert.Equal(1.35f, GameObject.Find("AttackSeedOne_prefab(Clone)").rigidbody.velocity.x, 3);
-        Wait(90);
-        Press("L-Mouse", 25);
-        Wait(15);
-        Assert.Equal(6.75f, GameObject.FindGameObjectsWithTag("Untagged").Last(g => g.name == "AttackSeedOne_prefab(Clone)").rigidbody.velocity.x, 2);
     }
 
     [Fact]
@@ -136,6 +138,7 @@ public class RuleTests : Play
         Press("Jump");
         Assert.True(Logged("load level main"));
         Assert.Equal(0, GameManager.checkPoint);
+        Assert.False(AudioListener.pause);
     }
 
     [Fact]
@@ -154,6 +157,9 @@ public class RuleTests : Play
         Player.puzzlePlantOne = false;
         Wait(1);
         Assert.Equal("puzzle2MatGrey", GameObject.Find("AimWater").renderer.material.name);
+        Run("move MainCharacter -120 21.5 100");
+        Wait(2);
+        Assert.Equal("puzzle2Mat", GameObject.Find("AimWater").renderer.material.name);
         Run("release R-Mouse");
     }
 

@@ -59,7 +59,7 @@ public class WorldTests : Play
     {
         Spawn("PuzzleSeedTwo_prefab", -121, 22, 101);
         Run("trigger enter PuzzleSeedTwo_prefab(Clone) \"Daylight Simple Water\"");
-        Assert.True(Logged("instantiate PuzzlePlantTwo_prefab(Clone) at (-121.0, 19.5, 101.0)"));
+        Assert.True(Logged("instantiate PuzzlePlantTwo_prefab(Clone) at (-121.0, 20.5, 101.0)"));
         var pad = GameObject.Find("PuzzlePlantTwo_prefab(Clone)");
         Wait(1);
         Assert.True(pad.collider.isTrigger);
@@ -83,7 +83,7 @@ public class WorldTests : Play
         water.isActive = true;
         Run("trigger enter MainCharacter \"Daylight Simple Water\"");
         Assert.True(Logged("DROWNING"));
-        Assert.True(Logged("instantiate WaterRipple_prefab(Clone) at (-190.0, 19.6, 124.0)"));
+        Assert.True(Logged("instantiate WaterRipple_prefab(Clone) at (-190.0, 20.6, 124.0)"));
         var splash = GameObject.Find("waterSplashDrowning_prefab(Clone)");
         Assert.Equal(GameObject.Find("MainCharacter").transform, splash.transform.parent);
         Wait(1);
