@@ -48,6 +48,7 @@ public class AIAnimationBoss : MonoBehaviour
            else
             {
             animation.CrossFade("idle");
+            animation.Stop("attack");
             }
        
     }
@@ -56,6 +57,7 @@ public class AIAnimationBoss : MonoBehaviour
     {
         animation.CrossFade("takeDamage");
         yield return new WaitForSeconds(1);
+        animation.Stop("takeDamage");
         animation.CrossFade("idle");
     }
 

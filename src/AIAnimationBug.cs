@@ -61,6 +61,7 @@ public class AIAnimationBug : MonoBehaviour
     {
         animation.CrossFade("takeDamage");
         yield return new WaitForSeconds(1);
+        animation.Stop("takeDamage");
         animation.CrossFade("idle");
     }
     

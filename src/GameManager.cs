@@ -24,8 +24,8 @@ public class GameManager : MonoBehaviour
 		pickupNr=-1;
 		bossDead=false;
 		brokenPillarAnimation = false;
-		totalEnemies = new int[5]{10,3,2,5,8};
-		enemiesAllowed = new int[5]{4,2,1,3,4};
+		totalEnemies = new int[5]{10,4,2,5,8};
+		enemiesAllowed = new int[5]{5,2,1,3,4};
 		activeEnemies = new int[5]{0,0,0,0,0};
 		deadEnemies = new int[5]{0,0,0,0,0};
 		enemyPercentage = new Vector3[5]{new Vector3(80,20,0),new Vector3(15,85,0),new Vector3(5,95,0),new Vector3(50,10,50),new Vector3(30,70,0)};

@@ -402,9 +402,10 @@ public class PlatformerController : MonoBehaviour
             movement.hangTime += Time.deltaTime;
 
             // The in-air push uses only the sign of each axis, so any stick tilt gives full
-            // acceleration. This adds up every frame until the player lands, where it is reset.
+            // acceleration and an axis at rest gives none. This adds up every frame until the
+            // player lands, where it is reset.
             if (movement.isMoving)
-                movement.inAirVelocity += new Vector3((float)Mathf.Sign(h), 0, (float)Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
+                movement.inAirVelocity += new Vector3(h == 0 ? 0 : (float)Mathf.Sign(h), 0, v == 0 ? 0 : (float)Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
         }
     }
 
@@ -611,7 +612,7 @@ public class PlatformerController : MonoBehaviour
                     movement.hangTime += Time.deltaTime;
 
                     if (movement.isMoving)
-                        movement.inAirVelocity += new Vector3((float)Mathf.Sign(h), 0, (float)Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
+                        movement.inAirVelocity += new Vector3(h == 0 ? 0 : (float)Mathf.Sign(h), 0, v == 0 ? 0 : (float)Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
                 }
 
                 // Move with platforms
@@ -908,8 +909,10 @@ public class PlatformerController : MonoBehaviour
         audio.PlayOneShot(exhaleSound);
 
         // While drowning, the second puzzle seed is thrown with fixed, stronger forces. These are
-        // restored after the throw; triggerForce is set to 0 instead of its old value.
-        if (drowning && seedObject == "_Prefabs/PuzzleSeedTwo_prefab")
+        // restored after the throw, whatever drowning is by then; triggerForce is set to 0
+        // instead of its old value.
+        bool drowningThrow = drowning && seedObject == "_Prefabs/PuzzleSeedTwo_prefab";
+        if (drowningThrow)
         {
             tempForwardForce = forwardForce;
             forwardForce = 1;
@@ -925,7 +928,7 @@ public class PlatformerController : MonoBehaviour
         // from the trigger or mouse.
         newSeed.rigidbody.velocity = seedLauncher.transform.TransformDirection(new Vector3(0, throwForce * forwardForce, (float)(triggerForce * throwForce)));
 
-        if (drowning && seedObject == "_Prefabs/PuzzleSeedTwo_prefab")
+        if (drowningThrow)
         {
             forwardForce = tempForwardForce;
             triggerForce = 0;

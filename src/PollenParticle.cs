@@ -14,8 +14,8 @@ public class PollenParticle : MonoBehaviour
 			particles[i].position = particles[i].position + new Vector3(0,y,0);
 			
 			particles[i].color = Color.red;
-			// Sin is negative half the time, so the size here ranges from -0.2 to 0.2.
-			particles[i].size = Mathf.Sin (Time.time) * 0.2f;
+			// The size pulses between 0 and 0.2.
+			particles[i].size = Mathf.Abs (Mathf.Sin (Time.time)) * 0.2f;
 		}
 		// The particle array is a copy, so the edits only take effect once it is written back
 		// here.

@@ -119,9 +119,9 @@ public class StartMenu : MonoBehaviour
         {
             if (Input.GetButtonDown("Start"))
             {
-                // Before opening, note whether time was already frozen by other code, and clear
-                // that note once time is running again.
-                if (Time.timeScale == 0f && !this.startMenu)
+                // Before opening, note whether time was already frozen by other code (not by this
+                // menu's own fade-out), and clear that note once time is running again.
+                if (Time.timeScale == 0f && !this.startMenu && !this.fadeOut)
                 {
                     this.gamePaused = true;
                 }
@@ -136,6 +136,10 @@ public class StartMenu : MonoBehaviour
                     if (this.player.hudON)
                     {
                         this.hudON = true;
+                    }
+                    else
+                    {
+                        this.hudON = false;
                     }
                     AudioListener.pause = true;
                     this.startMenu = true;

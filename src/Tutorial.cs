@@ -63,6 +63,11 @@ public class Tutorial : MonoBehaviour
 		{
 			// Reapplied every frame, so control stays off until the tutorial ends.
 			this.player.canControl = false;
+			// A step's input starts one wait; input during that wait is not counted again.
+			if (this.wipe)
+			{
+				return;
+			}
 			if (!this.tutorialParts[0])
 			{
 				if (Input.GetAxis("R-Trigger") < 0.05f * -1 || Input.GetButtonDown("L-Mouse"))
@@ -126,8 +131,7 @@ public class Tutorial : MonoBehaviour
 		this.wipe = true;
 		yield return new WaitForSeconds(3f);
 		this.wipe = false;
-		// The step is marked only after the wait, so Update keeps polling it during those three
-		// seconds.
+		// The step is marked only after the wait; Update skips the steps while wipe is set.
 		this.tutorialParts[i] = true;
 		yield return null;
 	}

@@ -28,6 +28,7 @@ public class PlayerTests : Play
         Press("B Button");
         Assert.Contains("resumeTexture", Drawn());
         Press("B Button");
+        Press("Start");
         Wait(10);
         Assert.Equal(1, Time.timeScale);
         Assert.True(!AudioListener.pause && !Player.disableInput && !camera.disableInput && Player.hudON);
@@ -47,6 +48,10 @@ public class PlayerTests : Play
         Wait(60);
         Assert.True(Logged("anim MainCharacter play jumpLand"));
         Assert.Equal(21, Hero.position.y, 3);
+        Run("axis Horizontal 1");
+        Press("Jump", 10);
+        Assert.NotEqual(0, Player.movement.inAirVelocity.x);
+        Assert.Equal(0, Player.movement.inAirVelocity.z);
     }
 
     [Fact]

@@ -25,6 +25,9 @@ public class RuleTests : Play
         Wait(51);
         Assert.True(Logged("anim BugBoss_prefab play attack"));
         Assert.Equal(80, Player.playerHP);
+        Run("trigger exit MainCharacter BugBoss_prefab");
+        Wait(1);
+        Assert.False(Get<AIAnimationBoss>("BugBoss_prefab").isAttackAnim);
         Spawn("Bug_prefab", 5, 21, 30);
         Run("trigger exit Bug_prefab(Clone) BossAreaOutOfBounds");
         Wait(1);
@@ -76,6 +79,7 @@ public class RuleTests : Play
         Assert.Equal("bossDamage1", boss.GetComponent<Renderer>().material.name);
         Assert.True(GameObject.Find("damage1Spray").particleEmitter.emit);
         Wait(1000);
+        Assert.False(boss.animation.IsPlaying("takeDamage"));
         Assert.Equal(6, Spawned("Bug_prefab(Clone)"));
         boss.TakeDamage(10);
         Assert.True(GameObject.Find("damage2Spray").particleEmitter.emit);

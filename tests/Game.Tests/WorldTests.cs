@@ -37,6 +37,7 @@ public class WorldTests : Play
         Assert.True(Logged("instantiate PillarSmoke(Clone) at (-79.0, 26.0, 128.0)"));
         Wait(50);
         Assert.True(Logged("destroy AttackPlantOne_prefab(Clone)"));
+        Assert.False(big.animation.IsPlaying("takeDamage"));
     }
 
     [Fact]
@@ -100,5 +101,16 @@ public class WorldTests : Play
         Assert.NotNull(GameObject.Find("WaterRipple_prefab(Clone)"));
         Wait(1);
         Assert.Null(GameObject.Find("waterSplashDrowning_prefab(Clone)"));
+        Run("trigger enter MainCharacter \"Daylight Simple Water\"");
+        Player.puzzlePlantOne = false;
+        Press("R-Mouse", 25);
+        Wait(4);
+        Run("trigger exit MainCharacter \"Daylight Simple Water\"");
+        Wait(20);
+        Assert.Equal(10, GameObject.Find("PuzzleSeedTwo_prefab(Clone)").rigidbody.velocity.y, 2);
+        Wait(100);
+        Press("L-Mouse", 25);
+        Wait(16);
+        Assert.Equal(3.3f, GameObject.Find("AttackSeedOne_prefab(Clone)").rigidbody.velocity.y, 2);
     }
 }
