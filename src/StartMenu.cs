@@ -133,14 +133,7 @@ public class StartMenu : MonoBehaviour
                 // closes it.
                 if (Time.timeScale == 1f || !AudioListener.pause)
                 {
-                    if (this.player.hudON)
-                    {
-                        this.hudON = true;
-                    }
-                    else
-                    {
-                        this.hudON = false;
-                    }
+                    this.hudON = this.player.hudON;
                     AudioListener.pause = true;
                     this.startMenu = true;
                     Time.timeScale = 0f;
