@@ -18,7 +18,7 @@ public class AIAnimationBoss : MonoBehaviour
 
     public void Start()
     {
-        enemyClose = (EnemyBoss)((Transform)gameObject.transform).GetComponent("EnemyBoss");
+        enemyClose = (EnemyBoss)gameObject.transform.GetComponent("EnemyBoss");
         animation.wrapMode = WrapMode.Loop;
         animation["takeDamage"].layer = 2;
         animation["attack"].layer = 1;

@@ -17,7 +17,7 @@ public class AIAnimationBug : MonoBehaviour
 
     public void Start()
     {
-        enemyClose = (Enemy)((Transform)gameObject.transform).GetComponent("Enemy");
+        enemyClose = (Enemy)gameObject.transform.GetComponent("Enemy");
         animation.wrapMode = WrapMode.Loop;
         animation["takeDamage"].layer = 1;
 

@@ -33,12 +33,12 @@ public class AmbientSound : MonoBehaviour
         {
         	if(introCam.playingIntro)
         	{
-       	    transform.parent = (Transform)introCam.transform;
+       	    transform.parent = introCam.transform;
        	    transform.localPosition = new Vector3(0, 0, 0);
         	}
         	if(introCam.introDone)
         	{
-            transform.parent = (Transform)mainCam.transform;
+            transform.parent = mainCam.transform;
             transform.localPosition = new Vector3(0, 0, 0);
         	}
         }

@@ -91,7 +91,7 @@ public class EnemyBoss : UnityEngine.MonoBehaviour
 			GameManager.bossDead = true;
 			RagDoll();
 		}
-		playerGrounded = ((System.Boolean)(playerController.isGrounded));
+		playerGrounded = playerController.isGrounded;
 		if (GameManager.playerKilled)
 		{
 			PlayerClose = false;
@@ -119,7 +119,7 @@ public class EnemyBoss : UnityEngine.MonoBehaviour
 			// second.
 			if (hitTimer > Rate)
 			{
-				UnityScript.Lang.UnityRuntimeServices.Invoke(target.GetComponent("PlatformerController"), "TakeDamage", new object[] { ((System.Int32)(20)) }, typeof(UnityEngine.MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(target.GetComponent("PlatformerController"), "TakeDamage", new object[] { 20 }, typeof(UnityEngine.MonoBehaviour));
 				hitTimer = 0f;
 			}
 		}
@@ -207,7 +207,7 @@ public class EnemyBoss : UnityEngine.MonoBehaviour
 	/// </summary>
 	public void ChangeMaterial(UnityEngine.Material mat, UnityEngine.Transform @object)
 	{
-		if (((bool)(@object.renderer)) && !((bool)(@object.particleEmitter)))
+		if (@object.renderer && !@object.particleEmitter)
 		{
 			@object.renderer.material = mat;
 		}

@@ -36,7 +36,7 @@ public class EnemySpawnTrigger : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (((GameObject)other.gameObject).tag == "Player" && !this.hasFired)
+        if (other.gameObject.tag == "Player" && !this.hasFired)
         {
             foreach (object target in this.targetList)
             {

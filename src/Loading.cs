@@ -25,7 +25,7 @@ public class Loading : MonoBehaviour
 		guiColor.a = newAlpha;
 		GUI.color = guiColor;
 		GUI.depth = this.drawDepth;
-		GUI.DrawTexture(new Rect(0f, 0f, (float) Screen.width, (float) Screen.height), this.splashTexture);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.splashTexture);
 	}
 
 	public void Main()

@@ -70,8 +70,8 @@ public class MenuCameraScript : MonoBehaviour {
 		// Freezes the game until Load, or the skip path below, sets the time scale back to 1.
 		Time.timeScale = 0.0f;
 		IntroCamera  = GameObject.Find("IntroCamera");
-		player       = ((GameObject) GameObject.Find("MainCharacter")).GetComponent<PlatformerController>();
-		pauseMenu	 = ((GameObject) GameObject.Find("StartMenu")).GetComponent<StartMenu>();
+		player       = GameObject.Find("MainCharacter").GetComponent<PlatformerController>();
+		pauseMenu	 = GameObject.Find("StartMenu").GetComponent<StartMenu>();
 		ambienceSound1 = GameObject.Find("_AmbienceSound1");
 		ambienceSound2 = GameObject.Find("_AmbienceSound2");
 		loadingPlane = GameObject.Find("LoadingPlane");

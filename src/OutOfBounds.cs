@@ -15,7 +15,7 @@ public class OutOfBounds : MonoBehaviour {
 	
 	public void Start () 
 	{
-		Player = ((GameObject) GameObject.Find("MainCharacter")).transform;
+		Player = GameObject.Find("MainCharacter").transform;
 	}
 	
 	public void OnTriggerEnter (Collider other)

@@ -14,7 +14,7 @@ public class PillarCrush : MonoBehaviour {
 	
 	public void Start()
 	{
-		target = ((GameObject) GameObject.Find("MainCharacter")).transform;
+		target = GameObject.Find("MainCharacter").transform;
 	}
 	
 	public void Update () {
@@ -37,9 +37,8 @@ public class PillarCrush : MonoBehaviour {
 		{
 			collision.gameObject.GetComponent<Enemy>().instantDeath = true;
 			collision.gameObject.GetComponent<Enemy>().RagDoll();
-			// The enemy's level is converted to an int that indexes GameManager's per-level
-			// counters.
-			int level = System.Convert.ToInt32(collision.gameObject.GetComponent<Enemy>().level);
+			// The enemy's level indexes GameManager's per-level counters.
+			int level = collision.gameObject.GetComponent<Enemy>().level;
 			GameManager.activeEnemies[level] = GameManager.activeEnemies[level] - 1;
 			GameManager.deadEnemies[level] = GameManager.deadEnemies[level] + 1;
 		}

@@ -405,7 +405,7 @@ public class PlatformerController : MonoBehaviour
             // acceleration and an axis at rest gives none. This adds up every frame until the
             // player lands, where it is reset.
             if (movement.isMoving)
-                movement.inAirVelocity += new Vector3(h == 0 ? 0 : (float)Mathf.Sign(h), 0, v == 0 ? 0 : (float)Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
+                movement.inAirVelocity += new Vector3(h == 0 ? 0 : Mathf.Sign(h), 0, v == 0 ? 0 : Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
         }
     }
 
@@ -612,7 +612,7 @@ public class PlatformerController : MonoBehaviour
                     movement.hangTime += Time.deltaTime;
 
                     if (movement.isMoving)
-                        movement.inAirVelocity += new Vector3(h == 0 ? 0 : (float)Mathf.Sign(h), 0, v == 0 ? 0 : (float)Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
+                        movement.inAirVelocity += new Vector3(h == 0 ? 0 : Mathf.Sign(h), 0, v == 0 ? 0 : Mathf.Sign(v)) * Time.deltaTime * movement.inAirControlAcceleration;
                 }
 
                 // Move with platforms
@@ -926,7 +926,7 @@ public class PlatformerController : MonoBehaviour
         newSeed = (GameObject)Instantiate(Resources.Load(seedObject), seedLauncher.transform.position, seedLauncher.transform.rotation);
         // Local Y is the upward lift and local Z the forward push, which scales with the charge
         // from the trigger or mouse.
-        newSeed.rigidbody.velocity = seedLauncher.transform.TransformDirection(new Vector3(0, throwForce * forwardForce, (float)(triggerForce * throwForce)));
+        newSeed.rigidbody.velocity = seedLauncher.transform.TransformDirection(new Vector3(0, throwForce * forwardForce, triggerForce * throwForce));
 
         if (drowningThrow)
         {
@@ -945,7 +945,7 @@ public class PlatformerController : MonoBehaviour
         // The player attaches only when moving mostly downward onto a nearly flat top.
         if (hit.moveDirection.y < 0.9f * -1)
             if (hit.normal.y > 0.9f)
-                activePlatform = (Transform)(hit.collider.transform);
+                activePlatform = hit.collider.transform;
     }
 
     public void playHeartBeat()

@@ -10,7 +10,7 @@ public class PositionToScaleY : MonoBehaviour
 {
     private Transform thisTransform;
     public Transform generateScaleFromTransform;
-    private float offset = (float) 0;
+    private float offset = 0f;
     private Vector3 tScale = Vector3.zero;
     private Vector3 tPos = Vector3.zero;
 

@@ -18,7 +18,7 @@ public class SprayAttack : MonoBehaviour
     public void Awake()
     {
         this.thisTransform = base.transform;
-        this.player = (PlatformerController)((GameObject)GameObject.Find("MainCharacter")).GetComponent("PlatformerController");
+        this.player = (PlatformerController)GameObject.Find("MainCharacter").GetComponent("PlatformerController");
         // The collider goes at 1.5 seconds, so damage stops a second before the object itself
         // disappears.
         UnityEngine.Object.Destroy(base.gameObject.collider, 1.5f);
@@ -27,7 +27,7 @@ public class SprayAttack : MonoBehaviour
 
     public IEnumerator OnTriggerEnter(Collider other)
     {
-        if (((GameObject)other.gameObject).tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
             yield return new WaitForSeconds(0.2f);
             this.player.StartCoroutine_Auto(this.player.TakeDamage(20));

@@ -106,11 +106,11 @@ public class StartMenu : MonoBehaviour
 
     public void Start()
     {
-        this.canControl = RuntimeServices.UnboxBoolean(RuntimeServices.GetProperty(((GameObject)GameObject.Find("MainCharacter")).GetComponent("PlatformerController"), "canControl"));
+        this.canControl = RuntimeServices.UnboxBoolean(RuntimeServices.GetProperty(GameObject.Find("MainCharacter").GetComponent("PlatformerController"), "canControl"));
         // Objects are found by name, so MainCharacter and MainCamera must exist with these
         // components when Start runs.
-        this.player = (PlatformerController)((GameObject)GameObject.Find("MainCharacter")).GetComponent("PlatformerController");
-        this.mainCamera = (CameraScript)((GameObject)GameObject.Find("MainCamera")).GetComponent("CameraScript");
+        this.player = (PlatformerController)GameObject.Find("MainCharacter").GetComponent("PlatformerController");
+        this.mainCamera = (CameraScript)GameObject.Find("MainCamera").GetComponent("CameraScript");
     }
 
     public void Update()

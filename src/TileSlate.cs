@@ -15,7 +15,7 @@ public class TileSlate : MonoBehaviour
     public void Start()
     {
         this._DynamicObjectList = GameObject.Find("_DynamicObjectList");
-        UnityRuntimeServices.Invoke(((GameObject)this._DynamicObjectList).GetComponent("DynamicObjectList"), "Add", new object[1] { ((GameObject)this.gameObject) }, typeof(MonoBehaviour));
+        UnityRuntimeServices.Invoke(this._DynamicObjectList.GetComponent("DynamicObjectList"), "Add", new object[1] { this.gameObject }, typeof(MonoBehaviour));
         // The tile is also reparented under that object, grouping all tiles there.
         base.transform.parent = this._DynamicObjectList.transform;
     }
