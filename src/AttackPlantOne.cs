@@ -142,7 +142,7 @@ public class AttackPlantOne : MonoBehaviour
 
         // Negative speed starting from normalized time 1 plays the growth clip from its end
         // backwards, so the plant shrinks during the one second before Destroy.
-        animation["AttackPlantOne"].normalizedSpeed = 1f * -1;
+        animation["AttackPlantOne"].normalizedSpeed = -1f;
 	   	animation["AttackPlantOne"].normalizedTime = 1f;
    		animation.Play("AttackPlantOne");
         audio.clip = reverseSound;

@@ -93,7 +93,7 @@ public class GroundAim : MonoBehaviour
 			}
 			else
 			{
-				if (((Input.GetButton("L-Mouse") && this.playerScript.canThrow) || ((Input.GetAxis("R-Trigger") < (0.05f * -1f)) && this.playerScript.canThrow)))
+				if (((Input.GetButton("L-Mouse") && this.playerScript.canThrow) || ((Input.GetAxis("R-Trigger") < -0.05f) && this.playerScript.canThrow)))
 				{
 					RaycastHit raycastHit2 = new RaycastHit();
 					this.ChangeMaterial(this.battleMat, this.aimChildAttack);

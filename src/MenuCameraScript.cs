@@ -250,7 +250,7 @@ public class MenuCameraScript : MonoBehaviour {
 		{
 			// Down steps forward. In the menu 2 wraps to 0, in credits 1 wraps to 0, and otherwise
 			// currentInt just goes up by one.
-			if (Input.GetAxisRaw("Vertical") < -0.5f*1)
+			if (Input.GetAxisRaw("Vertical") < -0.5f)
 			{
 				if(currentInt == 2 && menuGUICheck)
 				{

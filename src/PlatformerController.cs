@@ -469,12 +469,12 @@ public class PlatformerController : MonoBehaviour
         else
         {
             if (controller.isGrounded)
-                movement.verticalSpeed = movement.gravity * -1 * Time.deltaTime;
+                movement.verticalSpeed = -movement.gravity * Time.deltaTime;
             else
                 movement.verticalSpeed -= movement.gravity * Time.deltaTime;
 
             // maxFallSpeed is a positive magnitude, so this caps the downward speed.
-            movement.verticalSpeed = Mathf.Max(movement.verticalSpeed, movement.maxFallSpeed * -1);
+            movement.verticalSpeed = Mathf.Max(movement.verticalSpeed, -movement.maxFallSpeed);
         }
     }
 
@@ -815,7 +815,7 @@ public class PlatformerController : MonoBehaviour
                     // 0.5 s gives 0.675.
                     if (mouseTotal > 1 || mouseTotal < -1)
                         mouseTotal = 0.85f;
-                    else if (mouseTotal < 0.1f && mouseTotal > 0.1f * -1)
+                    else if (mouseTotal < 0.1f && mouseTotal > -0.1f)
                         mouseTotal = 0.1f;
 
                     mouseTotal += mouseTotal * 0.35f;
@@ -853,7 +853,7 @@ public class PlatformerController : MonoBehaviour
                     // Letting go of the triggers
                     if (triggerTotal > 1 || triggerTotal < -1)
                         triggerTotal = 0.85f;
-                    else if (triggerTotal < 0.1f && triggerTotal > 0.1f * -1)
+                    else if (triggerTotal < 0.1f && triggerTotal > -0.1f)
                         triggerTotal = 0.1f;
 
                     triggerTotal += triggerTotal * 0.35f;
@@ -943,7 +943,7 @@ public class PlatformerController : MonoBehaviour
             return;
 
         // The player attaches only when moving mostly downward onto a nearly flat top.
-        if (hit.moveDirection.y < 0.9f * -1)
+        if (hit.moveDirection.y < -0.9f)
             if (hit.normal.y > 0.9f)
                 activePlatform = hit.collider.transform;
     }

@@ -23,12 +23,12 @@ public class PositionToScaleY : MonoBehaviour
     {
         tScale = thisTransform.localScale;
         // Other at y = -2 gives scale 2; the field must be assigned.
-        tScale.y = generateScaleFromTransform.localPosition.y * -1;
+        tScale.y = -generateScaleFromTransform.localPosition.y;
         thisTransform.localScale = tScale;
 
         tPos = thisTransform.localPosition;
         // Scale 2 puts this at y = -2, level with the other object.
-        tPos.y = tScale.y * -1;
+        tPos.y = -tScale.y;
         thisTransform.localPosition = tPos;
     }
 }

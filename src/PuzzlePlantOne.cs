@@ -12,7 +12,7 @@ public class PuzzlePlantOne : MonoBehaviour
 		// removed one second later.
 		yield return new WaitForSeconds(10);
 		
-		animation["PuzzlePlantOne"].normalizedSpeed = 1.0f*-1;
+		animation["PuzzlePlantOne"].normalizedSpeed = -1.0f;
 		animation["PuzzlePlantOne"].normalizedTime = 1.0f;
 		animation.Play("PuzzlePlantOne");
 		audio.clip = reverseSound;

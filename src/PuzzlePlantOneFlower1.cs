@@ -15,7 +15,7 @@ public class PuzzlePlantOneFlower1 : MonoBehaviour
 		
 		yield return new WaitForSeconds(7);
 		
-		animation["startBloom"].normalizedSpeed = 1.0f*-1;
+		animation["startBloom"].normalizedSpeed = -1.0f;
 		animation["startBloom"].normalizedTime = 1.0f;
 		animation.Play("startBloom");
 	}

@@ -15,7 +15,7 @@ public class PuzzlePlantOneFlower2 : MonoBehaviour
 		
 		yield return new WaitForSeconds(4.75f);
 		
-		animation["startBloom"].normalizedSpeed = 1.0f*-1;
+		animation["startBloom"].normalizedSpeed = -1.0f;
 		animation["startBloom"].normalizedTime = 1.0f;
 		animation.Play("startBloom");
 	}

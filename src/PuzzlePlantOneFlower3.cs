@@ -15,7 +15,7 @@ public class PuzzlePlantOneFlower3 : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.5f);
 		
-		animation["startBloom"].normalizedSpeed = 1.0f*-1;
+		animation["startBloom"].normalizedSpeed = -1.0f;
 		animation["startBloom"].normalizedTime = 1.0f;
 		animation.Play("startBloom");
 	}

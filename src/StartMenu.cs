@@ -319,7 +319,7 @@ public class StartMenu : MonoBehaviour
             {
                 // Down past -0.5 moves to the next item, wrapping from the last (2 on main, 1 on
                 // options) to 0; up below wraps from 0 to the last.
-                if (Input.GetAxisRaw("Vertical") < 0.5f * -1)
+                if (Input.GetAxisRaw("Vertical") < -0.5f)
                 {
                     if (this.currentInt == 2 && this.mainMenu)
                     {

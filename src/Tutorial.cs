@@ -70,7 +70,7 @@ public class Tutorial : MonoBehaviour
 			}
 			if (!this.tutorialParts[0])
 			{
-				if (Input.GetAxis("R-Trigger") < 0.05f * -1 || Input.GetButtonDown("L-Mouse"))
+				if (Input.GetAxis("R-Trigger") < -0.05f || Input.GetButtonDown("L-Mouse"))
 				{
 					// The two throw steps only count while the player can throw.
 					if (this.player.canThrow)

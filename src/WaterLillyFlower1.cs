@@ -9,7 +9,7 @@ public class WaterLillyFlower1 : MonoBehaviour {
 	public IEnumerator Start() {
 		// Waits 2 seconds, then plays the bloom backwards from its end so the flower folds shut.
 		yield return new WaitForSeconds(2);
-		animation["startBloom"].normalizedSpeed = 1 * -1;
+		animation["startBloom"].normalizedSpeed = -1;
 		animation["startBloom"].normalizedTime = 1.0f;
 		animation.Play("startBloom");
 		// Removed 8 seconds after folding begins.
