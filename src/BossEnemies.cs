@@ -23,7 +23,7 @@ public class BossEnemies : MonoBehaviour
             // exact maximum.
             spawnDelay = (int)Random.Range(0.5f,3);
             
-            object newEnemy = Instantiate(Resources.Load("_Prefabs/Bug_prefab"), spawnPoints[randomSpawnPoint].transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("_Prefabs/Bug_prefab"), spawnPoints[randomSpawnPoint].transform.position, Quaternion.identity);
 
             yield return new WaitForSeconds(spawnDelay);
         }

@@ -40,7 +40,7 @@ public class Floating_Beam_Spawner : MonoBehaviour
                 UnityEngine.Object.Instantiate(Resources.Load("_Prefabs/BeamC_physics"), thisTransform.position, thisTransform.rotation);
             }
 
-            beamNr = checked(beamNr + 1);
+            beamNr++;
             // This wraps the index, so 2 + 1 = 3 becomes 0. An inspector value such as 5 also
             // becomes (5 + 1) % 3 = 0.
             beamNr%= 3;

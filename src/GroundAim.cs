@@ -43,7 +43,6 @@ public class GroundAim : MonoBehaviour
 
 	public void Update()
 	{
-		bool activeState = true;
 		if ((this.introScript.skipIntro || this.introScript.temple4Done) && (Time.timeScale == 1f))
         {
         if (this.playerScript.dodge)
@@ -64,22 +63,16 @@ public class GroundAim : MonoBehaviour
 					this.transform.Translate((Vector3.forward * Time.deltaTime) * 5f);
 					if (this.transform.localPosition.z > 5.05f)
 					{
-						float maxZ = 5.05f;
-						Vector3 clampedPos;
 						Vector3 aimPos = this.transform.localPosition;
-						aimPos.z = maxZ;
-						clampedPos = aimPos;
-						this.transform.localPosition = clampedPos;
+						aimPos.z = 5.05f;
+						this.transform.localPosition = aimPos;
 					}
 				}
 				if (Physics.Raycast(this.transform.position, -Vector3.up, out raycastHit, 100f))
 				{
-					float groundY = raycastHit.point.y + 0.001f;
-					Vector3 groundPos;
 					Vector3 childPos = this.aimChildWater.position;
-					childPos.y = groundY;
-					groundPos = childPos;
-					this.aimChildWater.position = groundPos;
+					childPos.y = raycastHit.point.y + 0.001f;
+					this.aimChildWater.position = childPos;
 					if ((raycastHit.collider.tag != "Water") && (raycastHit.collider.tag != "WaterMoving"))
 					{
 						this.ChangeMaterial(this.puzzle2MatGrey, this.aimChildWater);
@@ -103,22 +96,16 @@ public class GroundAim : MonoBehaviour
 						this.transform.Translate((Vector3.forward * Time.deltaTime) * 5f);
 						if (this.transform.localPosition.z > 5.05f)
 						{
-							float maxZ = 5.05f;
-							Vector3 clampedPos;
 							Vector3 aimPos = this.transform.localPosition;
-							aimPos.z = maxZ;
-							clampedPos = aimPos;
-							this.transform.localPosition = clampedPos;
+							aimPos.z = 5.05f;
+							this.transform.localPosition = aimPos;
 						}
 					}
 					if (Physics.Raycast(this.transform.position, -Vector3.up, out raycastHit2, 100f))
 					{
-						float groundY = raycastHit2.point.y + 0.001f;
-						Vector3 groundPos;
 						Vector3 childPos = this.aimChildAttack.position;
-						childPos.y = groundY;
-						groundPos = childPos;
-						this.aimChildAttack.position = groundPos;
+						childPos.y = raycastHit2.point.y + 0.001f;
+						this.aimChildAttack.position = childPos;
 						if ((((((((raycastHit2.collider.tag != "Ground") && (raycastHit2.collider.tag != "Wood")) && (raycastHit2.collider.tag != "Stone")) && ((raycastHit2.collider.tag != "Bale") && (raycastHit2.collider.tag != "Bale2"))) && (raycastHit2.collider.tag != "Enemy")) && (raycastHit2.collider.tag != "EnemyBoss")) && (raycastHit2.collider.tag != "Physics")))
 						{
 							this.ChangeMaterial(this.battleMatGrey, this.aimChildAttack);
@@ -142,22 +129,16 @@ public class GroundAim : MonoBehaviour
 							this.transform.Translate((Vector3.forward * Time.deltaTime) * 5f);
 							if (this.transform.localPosition.z > 5.05f)
 							{
-								float maxZ = 5.05f;
-								Vector3 clampedPos;
 								Vector3 aimPos = this.transform.localPosition;
-								aimPos.z = maxZ;
-								clampedPos = aimPos;
-								this.transform.localPosition = clampedPos;
+								aimPos.z = 5.05f;
+								this.transform.localPosition = aimPos;
 							}
 						}
 						if (Physics.Raycast(this.transform.position, -Vector3.up, out raycastHit3, 100f))
 						{
-							float groundY = raycastHit3.point.y + 0.001f;
-							Vector3 groundPos;
 							Vector3 childPos = this.aimChildBeanstalk.position;
-							childPos.y = groundY;
-							groundPos = childPos;
-							this.aimChildBeanstalk.position = groundPos;
+							childPos.y = raycastHit3.point.y + 0.001f;
+							this.aimChildBeanstalk.position = childPos;
 							if (((((raycastHit3.collider.tag != "Ground") && (raycastHit3.collider.tag != "Wood")) && (raycastHit3.collider.tag != "Stone")) && (raycastHit3.collider.tag != "Bale2")))
 							{
 								this.ChangeMaterial(this.puzzle1MatGrey, this.aimChildBeanstalk);
@@ -171,7 +152,7 @@ public class GroundAim : MonoBehaviour
 					}
 					else
 					{
-						if (this.aimChildWater.gameObject.active == activeState)
+						if (this.aimChildWater.gameObject.active)
 						{
 							UnityEngine.Object.Destroy(this.staticAimPuzzleTwo);
 							this.staticAimPuzzleTwo = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("_Prefabs/bloom_lily"), this.aimChildWater.position, this.aimChildWater.rotation);
@@ -189,7 +170,7 @@ public class GroundAim : MonoBehaviour
 						}
 						else
 						{
-							if (this.aimChildAttack.gameObject.active == activeState)
+							if (this.aimChildAttack.gameObject.active)
 							{
 								UnityEngine.Object.Destroy(this.staticAimAttack);
 								this.staticAimAttack = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("_Prefabs/bloom_battle"), this.aimChildAttack.position, this.aimChildAttack.rotation);
@@ -207,7 +188,7 @@ public class GroundAim : MonoBehaviour
 							}
 							else
 							{
-								if (this.aimChildBeanstalk.gameObject.active == activeState)
+								if (this.aimChildBeanstalk.gameObject.active)
 								{
 									UnityEngine.Object.Destroy(this.staticAimPuzzleOne);
 									this.staticAimPuzzleOne = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("_Prefabs/bloom_beanstal"), this.aimChildBeanstalk.position, this.aimChildBeanstalk.rotation);

@@ -42,7 +42,6 @@ public class IntroCamera : MonoBehaviour
 
 	public void Update()
 	{
-		bool activeState = true;
 		if (this.skipIntro)
 		{
 			this.gameObject.active = false;
@@ -55,7 +54,7 @@ public class IntroCamera : MonoBehaviour
 				this.playingIntro = true;
 			}
 		}
-		if ((this.introDone == activeState) && (this.onceCheck == false))
+		if (this.introDone && (this.onceCheck == false))
 		{
 			Boo.Lang.Runtime.RuntimeServices.SetProperty(base.GetComponent("AudioListener"), "enabled", false);
 			Boo.Lang.Runtime.RuntimeServices.SetProperty(this.MainCamera.GetComponent("AudioListener"), "enabled", true);

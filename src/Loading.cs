@@ -19,10 +19,8 @@ public class Loading : MonoBehaviour
 	{
 		this.alpha += ((this.fadeDir * this.fadeSpeed) * Time.deltaTime);
 		this.alpha = Mathf.Clamp01(this.alpha);
-		float currentAlpha = this.alpha;
 		Color guiColor = GUI.color;
-		float newAlpha = currentAlpha;
-		guiColor.a = newAlpha;
+		guiColor.a = this.alpha;
 		GUI.color = guiColor;
 		GUI.depth = this.drawDepth;
 		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.splashTexture);

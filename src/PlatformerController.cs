@@ -444,25 +444,7 @@ public class PlatformerController : MonoBehaviour
         // While the button is held and the player is still rising, gravity is skipped until
         // extraHeight above the takeoff point or a ceiling is hit. This makes a longer press give
         // a higher jump.
-        bool canExtraJump = jump.jumping;
-        if (canExtraJump)
-        {
-            canExtraJump = movement.verticalSpeed > 0f;
-        }
-        if (canExtraJump)
-        {
-            canExtraJump = jumpButton;
-        }
-        if (canExtraJump)
-        {
-            canExtraJump = thisTransform.position.y < jump.lastStartHeight + jump.extraHeight;
-        }
-        if (canExtraJump)
-        {
-            canExtraJump = !IsTouchingCeiling();
-        }
-
-        extraPowerJump = canExtraJump;
+        extraPowerJump = jump.jumping && movement.verticalSpeed > 0f && jumpButton && thisTransform.position.y < jump.lastStartHeight + jump.extraHeight && !IsTouchingCeiling();
 
         if (extraPowerJump)
             return;

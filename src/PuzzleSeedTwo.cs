@@ -35,7 +35,7 @@ public class PuzzleSeedTwo : MonoBehaviour
 			isActive = false;
 			
 			// Moving water gets the physics version of the plant instead, at the same spot.
-			var physicsLog = Instantiate(Resources.Load("_Prefabs/PuzzlePlantTwoPhysics_prefab"), new Vector3(thisTransform.position.x, other.transform.position.y, thisTransform.position.z), Quaternion.identity);
+			Instantiate(Resources.Load("_Prefabs/PuzzlePlantTwoPhysics_prefab"), new Vector3(thisTransform.position.x, other.transform.position.y, thisTransform.position.z), Quaternion.identity);
 			
 			// Destroy the aim object
 			Destroy(aimScript.staticAimPuzzleTwo);

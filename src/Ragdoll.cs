@@ -104,7 +104,6 @@ public class Ragdoll : MonoBehaviour
 		Object.Destroy(gameObject);
 	}
 	public void  InstantDeath (){
-		var @do = true;
 		audio.pitch = Random.Range(1 - soundEffectPitchRandomness,(1 + soundEffectPitchRandomness));
 		audio.volume = Random.Range(1 - soundEffectVolumeRandomness,(1 + soundEffectVolumeRandomness));
 		ground = GameObject.Find("SlimeReference").transform;
@@ -124,14 +123,13 @@ public class Ragdoll : MonoBehaviour
 			audio.PlayOneShot(critterDeathBig);
 		}
 
-		// @do is always true, so this is the same test as in Death.
-		if(bugMedium == @do){
+		if(bugMedium == true){
 			groundPos = new Vector3(thisTransform.position.x,ground.position.y,thisTransform.position.z);
 			Object.Instantiate(Resources.Load("_Prefabs/enemyDeathParticle_prefab"),thisTransform.position,thisTransform.rotation);
 			Object.Instantiate(Resources.Load("_Prefabs/Enemy_death_slime_ground"),groundPos,thisTransform.rotation);
 		}
 
-		else if(bugSmall == @do){
+		else if(bugSmall == true){
 			groundPos = new Vector3(thisTransform.position.x,ground.position.y,thisTransform.position.z);
 			Object.Instantiate(Resources.Load("_Prefabs/enemyDeathParticle_prefab"),thisTransform.position,thisTransform.rotation);
 			Object.Instantiate(Resources.Load("_Prefabs/Enemy_death_slime_ground"),groundPos,thisTransform.rotation);

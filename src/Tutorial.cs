@@ -56,10 +56,9 @@ public class Tutorial : MonoBehaviour
 
 	public void Update()
 	{
-		bool requiredState = true;
 		// Same as requiring the tutorial unfinished, not switched off, and skipIntro or
 		// temple4Done set on the intro camera script.
-		if (this.tutorial && !this.tutorialOff && this.introScript.skipIntro == requiredState || this.tutorial && !this.tutorialOff && this.introScript.temple4Done == requiredState)
+		if (this.tutorial && !this.tutorialOff && this.introScript.skipIntro || this.tutorial && !this.tutorialOff && this.introScript.temple4Done)
 		{
 			// Reapplied every frame, so control stays off until the tutorial ends.
 			this.player.canControl = false;
@@ -138,8 +137,7 @@ public class Tutorial : MonoBehaviour
 
 	public void OnGUI()
 	{
-		bool requiredState = true;
-		if (this.tutorial && !this.tutorialOff && this.introScript.skipIntro == requiredState || this.tutorial && !this.tutorialOff && this.introScript.temple4Done == requiredState)
+		if (this.tutorial && !this.tutorialOff && this.introScript.skipIntro || this.tutorial && !this.tutorialOff && this.introScript.temple4Done)
 		{
 			if (this.wipe)
 			{
