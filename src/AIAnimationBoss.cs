@@ -11,14 +11,14 @@ using System.Collections;
 public class AIAnimationBoss : MonoBehaviour
 {
     private float minimumRunSpeed = 1;
-    private EnemyBoss enemyClose;
+    private EnemyBoss enemyBoss;
 
     // True while the attack clip plays; EnemyBoss only turns to the player when it is not.
     public bool isAttackAnim { get { return animation.IsPlaying("attack"); } }
 
     public void Start()
     {
-        enemyClose = (EnemyBoss)gameObject.transform.GetComponent("EnemyBoss");
+        enemyBoss = (EnemyBoss)gameObject.transform.GetComponent("EnemyBoss");
         animation.wrapMode = WrapMode.Loop;
         animation["takeDamage"].layer = 2;
         animation["attack"].layer = 1;
@@ -29,7 +29,7 @@ public class AIAnimationBoss : MonoBehaviour
     {
         // PlayerClose is tested first, so the boss keeps attacking while the player is close, even
         // after GameManager.playerKilled is set.
-        if(enemyClose.PlayerClose)
+        if(enemyBoss.PlayerClose)
             {
             animation.CrossFade("attack");
             }
@@ -40,7 +40,7 @@ public class AIAnimationBoss : MonoBehaviour
             animation.Stop("attack");
             animation.CrossFade("idle");
         }
-        else if(!enemyClose.PlayerClose && enemyClose.SprayAttack) 
+        else if(!enemyBoss.PlayerClose && enemyBoss.SprayAttack) 
             {
             animation.CrossFade("idle");
             animation.Stop("attack");

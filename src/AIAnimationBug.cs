@@ -11,13 +11,13 @@ using System.Collections;
 [System.Serializable]
 public class AIAnimationBug : MonoBehaviour
 {
-    private Enemy enemyClose = null;
+    private Enemy enemy = null;
     private float walkAnimationSpeedModifier = 2.5f;
     public float bugSmallSpeedModifier = 4;
 
     public void Start()
     {
-        enemyClose = (Enemy)gameObject.transform.GetComponent("Enemy");
+        enemy = (Enemy)gameObject.transform.GetComponent("Enemy");
         animation.wrapMode = WrapMode.Loop;
         animation["takeDamage"].layer = 1;
 
@@ -42,11 +42,11 @@ public class AIAnimationBug : MonoBehaviour
 
         // Idle needs all three flags off. A bug with EnemyClose set attacks. Any other case, such
         // as moving or having the player close, walks.
-        if(((AIFollow)GetComponent("AIFollow")).MovementOn == false && enemyClose.EnemyClose == false && enemyClose.PlayerClose == false)
+        if(((AIFollow)GetComponent("AIFollow")).MovementOn == false && enemy.EnemyClose == false && enemy.PlayerClose == false)
         {
             animation.CrossFade("idle");
         }
-        else if(enemyClose.EnemyClose == true)
+        else if(enemy.EnemyClose == true)
         {
          animation.CrossFade("attack");
         }

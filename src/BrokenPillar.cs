@@ -2,8 +2,8 @@
 public class BrokenPillar : UnityEngine.MonoBehaviour
 {
 	public bool play = false;
-	private bool ready = false;
-	private bool ready2 = false;
+	private bool soundReady = false;
+	private bool smokeReady = false;
 	public UnityEngine.AudioClip pillarSound;
 	private bool hasplayed = false;
 	private UnityEngine.GameObject smoke;
@@ -18,41 +18,41 @@ public class BrokenPillar : UnityEngine.MonoBehaviour
 		{
 			animation.Play("idle");
 			// A new coroutine starts every frame while play is true; the first to finish sets
-			// ready, so the sound comes about 0.5 seconds after triggering.
-			StartCoroutine( delay() );
-			if ( ready )
+			// soundReady, so the sound comes about 0.5 seconds after triggering.
+			StartCoroutine( soundDelay() );
+			if ( soundReady )
 			{
 				audio.volume = 5f;
 				audio.pitch = 0.7f;
 				audio.PlayOneShot( pillarSound );
 				play = false;
-				ready = false;
+				soundReady = false;
 				hasplayed = true;
 			}
 		}
 		if ( hasplayed )
 		{
 			// Smoke follows the sound by about 1.8 seconds, roughly 2.3 seconds after triggering.
-			StartCoroutine( delay2() );
-			if ( ready2 )
+			StartCoroutine( smokeDelay() );
+			if ( smokeReady )
 			{
 				UnityEngine.Object.Instantiate( UnityEngine.Resources.Load("_Prefabs/PillarSmoke"), deathPos, transform.rotation );
-				ready2 = false;
+				smokeReady = false;
 				hasplayed = false;
 			}
 		}
 	}
 	
-	public System.Collections.IEnumerator delay()
+	public System.Collections.IEnumerator soundDelay()
 	{
 		yield return new UnityEngine.WaitForSeconds(0.5f);
-		ready = true;
+		soundReady = true;
 	}
 	
-	public System.Collections.IEnumerator delay2()
+	public System.Collections.IEnumerator smokeDelay()
 	{
 		yield return new UnityEngine.WaitForSeconds(1.8f);
-		ready2 = true;
+		smokeReady = true;
 	}
 	
 	public void Main()

@@ -6,18 +6,18 @@ using System;
 [System.Serializable]
 public class FlyTrail : UnityEngine.MonoBehaviour
 {
-	private PlatformerController leaves = null;
+	private PlatformerController player = null;
 	
 	public void Start()
 	{
-		leaves = ((PlatformerController)(UnityEngine.GameObject.Find("MainCharacter").GetComponent("PlatformerController")));
+		player = ((PlatformerController)(UnityEngine.GameObject.Find("MainCharacter").GetComponent("PlatformerController")));
 	}
 	
 	public void Update()
 	{
 		// Count 4 removes flyTrail5, down to count 0 removing flyTrail1; each piece checks only
-		// its own count, so a skipped count leaves a piece in place.
-		if (leaves.treeLeaves == 4)
+		// its own count, so a skipped count player a piece in place.
+		if (player.treeLeaves == 4)
 		{
 			if (gameObject.name == "flyTrail5")
 			{
@@ -26,7 +26,7 @@ public class FlyTrail : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			if (leaves.treeLeaves == 3)
+			if (player.treeLeaves == 3)
 			{
 				if (gameObject.name == "flyTrail4")
 				{
@@ -35,7 +35,7 @@ public class FlyTrail : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				if (leaves.treeLeaves == 2)
+				if (player.treeLeaves == 2)
 				{
 					if (gameObject.name == "flyTrail3")
 					{
@@ -44,7 +44,7 @@ public class FlyTrail : UnityEngine.MonoBehaviour
 				}
 				else
 				{
-					if (leaves.treeLeaves == 1)
+					if (player.treeLeaves == 1)
 					{
 						if (gameObject.name == "flyTrail2")
 						{
@@ -53,7 +53,7 @@ public class FlyTrail : UnityEngine.MonoBehaviour
 					}
 					else
 					{
-						if (leaves.treeLeaves == 0)
+						if (player.treeLeaves == 0)
 						{
 							if (gameObject.name == "flyTrail1")
 							{

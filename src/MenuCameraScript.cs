@@ -11,7 +11,7 @@ using UnityEngine;
 public class MenuCameraScript : MonoBehaviour {
 	public bool skipMenu	= false;
 
-	private GameObject IntroCamera = null; //let's find cutscene camera
+	private GameObject introCamera = null; //let's find cutscene camera
 		//Let's Find Audio Sources to enable/disable after intro
 	private PlatformerController player;
 	
@@ -69,7 +69,7 @@ public class MenuCameraScript : MonoBehaviour {
 	{
 		// Freezes the game until Load, or the skip path below, sets the time scale back to 1.
 		Time.timeScale = 0.0f;
-		IntroCamera  = GameObject.Find("IntroCamera");
+		introCamera  = GameObject.Find("IntroCamera");
 		player       = GameObject.Find("MainCharacter").GetComponent<PlatformerController>();
 		pauseMenu	 = GameObject.Find("StartMenu").GetComponent<StartMenu>();
 		ambienceSound1 = GameObject.Find("_AmbienceSound1");
@@ -81,10 +81,10 @@ public class MenuCameraScript : MonoBehaviour {
 		// the menu never shows.
 		if(skipMenu)
 		{
-			IntroCamera.GetComponent<AudioListener>().enabled = true;
+			introCamera.GetComponent<AudioListener>().enabled = true;
 			GetComponent<Camera>().enabled = false;
-			IntroCamera.GetComponent<Camera>().enabled = true;
-			IntroCamera.GetComponent<IntroCamera>().enabled = true;
+			introCamera.GetComponent<Camera>().enabled = true;
+			introCamera.GetComponent<IntroCamera>().enabled = true;
 			Time.timeScale = 1.0f;
 			Destroy(gameObject);
 		}
@@ -302,10 +302,10 @@ public class MenuCameraScript : MonoBehaviour {
 		GetComponent<AudioListener>().enabled = false;
 		
 		//Enables Cutscene camera
-		IntroCamera.GetComponent<AudioListener>().enabled = true;
+		introCamera.GetComponent<AudioListener>().enabled = true;
 		GetComponent<Camera>().enabled = false;
-		IntroCamera.GetComponent<Camera>().enabled = true;
-		IntroCamera.GetComponent<IntroCamera>().enabled = true;
+		introCamera.GetComponent<Camera>().enabled = true;
+		introCamera.GetComponent<IntroCamera>().enabled = true;
 		
 		//Enables other things
 		ambienceSound1.GetComponent<AmbientSound>().PlaySound();

@@ -2,19 +2,19 @@ using UnityEngine;
 
 [System.Serializable]
 public class WaterWheel : MonoBehaviour {
-	private GameObject damage;
+	private GameObject player;
 	
 	public WaterWheel() {
 	}
 	
 	public void Start() {
-		damage = GameObject.Find("MainCharacter");
+		player = GameObject.Find("MainCharacter");
 	}
 	
 	public void OnTriggerEnter(Collider other) {
 		if (other.gameObject.tag == "Player")
 		{
-			((PlatformerController)damage.GetComponent("PlatformerController")).StartCoroutine(((PlatformerController)damage.GetComponent("PlatformerController")).TakeDamage(100));
+			((PlatformerController)player.GetComponent("PlatformerController")).StartCoroutine(((PlatformerController)player.GetComponent("PlatformerController")).TakeDamage(100));
 		}
 	}
 	
