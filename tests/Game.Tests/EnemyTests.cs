@@ -1,4 +1,4 @@
-// Jobs 15 to 21: damage and respawn, enemy areas, bugs, the spawn trigger, the boss, hints, scenery.
+// Damage and respawn, enemy areas, bugs, the spawn trigger, the boss, hints, scenery.
 using System.Linq;
 using UnityEngine;
 using Xunit;

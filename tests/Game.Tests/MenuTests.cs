@@ -1,4 +1,4 @@
-// Jobs 1 to 5: start-up, title menu, intro, tutorial and pause menu.
+// Start-up, title menu, intro, tutorial and pause menu.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 5 to 10: pause menu, movement and camera, dodge, eating a leaf, the HUD, aiming and throwing.
+// Pause menu, movement and camera, dodge, eating a leaf, the HUD, aiming and throwing.
 using System.Linq;
 using UnityEngine;
 using Xunit;

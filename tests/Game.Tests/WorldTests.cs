@@ -1,4 +1,4 @@
-// Jobs 11 to 14: the attack seed's blast, the beanstalk, the lily pad and water.
+// The attack seed's blast, the beanstalk, the lily pad and water.
 using UnityEngine;
 using Xunit;
 
