@@ -205,13 +205,13 @@ public class EnemyBoss : UnityEngine.MonoBehaviour
 	/// Recursively applies the material to this transform and all descendants, skipping objects
 	/// with a particle emitter so spray effects keep theirs.
 	/// </summary>
-	public void ChangeMaterial(UnityEngine.Material mat, UnityEngine.Transform @object)
+	public void ChangeMaterial(UnityEngine.Material mat, UnityEngine.Transform part)
 	{
-		if (@object.renderer && !@object.particleEmitter)
+		if (part.renderer && !part.particleEmitter)
 		{
-			@object.renderer.material = mat;
+			part.renderer.material = mat;
 		}
-		System.Collections.IEnumerator iterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(@object.transform);
+		System.Collections.IEnumerator iterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(part.transform);
 		while (iterator.MoveNext())
 		{
 			UnityEngine.Transform child;
