@@ -16,7 +16,7 @@ public class FlyTrail : UnityEngine.MonoBehaviour
 	public void Update()
 	{
 		// Count 4 removes flyTrail5, down to count 0 removing flyTrail1; each piece checks only
-		// its own count, so a skipped count player a piece in place.
+		// its own count, so a skipped count leaves a piece in place.
 		if (player.treeLeaves == 4)
 		{
 			if (gameObject.name == "flyTrail5")
