@@ -42,14 +42,9 @@ public class MenuTests : Play
     public void Menu_wraps_shows_credits_and_quits()
     {
         Wait(310);
-        Run("axis Vertical 1");
-        Wait(52);
-        Run("axis Vertical 0");
+        Stick("Vertical", 1, 52);
         Assert.Contains("quitTexture", Drawn());
-        Run("axis Vertical -1");
-        Wait(52);
-        Wait(52);
-        Run("axis Vertical 0");
+        Stick("Vertical", -1, 104);
         Wait(1);
         Assert.Contains("creditsTexture", Drawn());
         Press("Jump");
@@ -60,9 +55,7 @@ public class MenuTests : Play
         Assert.Contains("credits1Texture", Drawn());
         Press("B Button");
         Assert.Contains("creditsTexture", Drawn());
-        Run("axis Vertical -1");
-        Wait(52);
-        Run("axis Vertical 0");
+        Stick("Vertical", -1, 52);
         Press("Jump");
         Assert.True(Engine.quit);
     }

@@ -7,7 +7,6 @@ public class PlayerTests : Play
 {
     public PlayerTests() : base(skipMenu: true) { InGame(); }
 
-
     [Fact]
     public void Pause_menu_freezes_the_game_and_its_options_invert_the_camera()
     {
